@@ -1,0 +1,123 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Start lights and release for the player and seven opponents. time1 is set in the inspector and
+/// drops by one each second.
+/// </summary>
+public class timer : MonoBehaviour {
+
+    public int time1;
+    public GameObject sprite1, sprite2, sprite3, sprite4, sprite5;
+	
+	// Use this for initialization
+	void Start () {
+        StartCoroutine(countdown());
+    }
+
+    /// <summary>
+    /// Example starting from 8: the first light comes on at 2 s, all five are on at 6 s, and all go
+    /// off at 7 s. The loop ends at 10 s with time1 at -2. If time1 starts below -1, the loop never
+    /// runs.
+    /// </summary>
+    IEnumerator countdown()
+    {
+
+        while (time1 >= -1)
+        {
+            yield return new WaitForSeconds(1f);
+            if (time1 == 7)
+            {
+                sprite1.SetActive(true);
+
+            }
+
+            if (time1 == 6)
+            {
+                sprite2.SetActive(true);
+
+            }
+
+            if (time1 == 5)
+            {
+                sprite3.SetActive(true);
+
+            }
+
+            if (time1 == 4)
+            {
+                sprite4.SetActive(true);
+
+            }
+
+            if (time1 == 3)
+            {
+                sprite5.SetActive(true);
+
+            }
+
+            if (time1 == 2)
+            {
+                sprite1.SetActive(false);
+                sprite2.SetActive(false);
+                sprite3.SetActive(false);
+                sprite4.SetActive(false);
+                sprite5.SetActive(false);
+
+            }
+
+            time1--;
+        }
+
+    }
+	
+	// Update is called once per frame
+	void Update () {
+        // Once the loop ends, time1 stays at -2, so this block runs every frame from then on. Each
+        // named object must exist, or GetComponent on the null Find result throws.
+        if (time1 == -2)
+        {
+            respawn s1 = GameObject.Find("AI1").GetComponent<respawn>();
+            s1.enabled = true;
+            respawn s2 = GameObject.Find("AI2").GetComponent<respawn>();
+            s2.enabled = true;
+            respawn s3 = GameObject.Find("AI3").GetComponent<respawn>();
+            s3.enabled = true;
+            respawn s4 = GameObject.Find("AI4").GetComponent<respawn>();
+            s4.enabled = true;
+          
+            respawn s5 = GameObject.Find("AI5").GetComponent<respawn>();
+            s5.enabled = true;
+            respawn s6 = GameObject.Find("AI6").GetComponent<respawn>();
+            s6.enabled = true;
+            respawn s7 = GameObject.Find("AI7").GetComponent<respawn>();
+            s7.enabled = true;
+                        
+        }
+
+        // time1 is 2 from just after the fifth light comes on until the lights go out one second
+        // later, so go is set on every frame of that second. GameObject.Find matches object names,
+        // not the tags the triggers use.
+        if (time1 == 2)
+        {
+            VehicleControl v1 = GameObject.Find("Car").GetComponent<VehicleControl>();
+            v1.go = true;
+            VehicleControl v2 = GameObject.Find("AI1").GetComponent<VehicleControl>();
+            v2.go = true;
+            VehicleControl v3 = GameObject.Find("AI2").GetComponent<VehicleControl>();
+            v3.go = true;
+            VehicleControl v4 = GameObject.Find("AI3").GetComponent<VehicleControl>();
+            v4.go = true;
+            VehicleControl v5 = GameObject.Find("AI4").GetComponent<VehicleControl>();
+            v5.go = true;
+            VehicleControl v6 = GameObject.Find("AI5").GetComponent<VehicleControl>();
+            v6.go = true;
+            VehicleControl v7 = GameObject.Find("AI6").GetComponent<VehicleControl>();
+            v7.go = true;
+            VehicleControl v8 = GameObject.Find("AI7").GetComponent<VehicleControl>();
+            v8.go = true;
+        }
+
+    }
+}
