@@ -145,9 +145,9 @@ public class CarController : MonoBehaviour {
 		player = GameObject.Find("Player");
 		
 		wheels = new WheelData[4];
-		// Front wheels get motor torque only for All or an unset drive of 0; rear wheels only for
+		// Front wheels get motor torque for Front, All or an unset drive of 0; rear wheels only for
 		// Back or All.
-		bool steer=(wheelDrive==0 || wheelDrive==JWheelDrive2.All);
+		bool steer=(wheelDrive==0 || wheelDrive==JWheelDrive2.All || wheelDrive==JWheelDrive2.Front);
 		bool motor=(wheelDrive==JWheelDrive2.Back || wheelDrive==JWheelDrive2.All);
 		wheels[0] = SetWheelParams(wheelFR, maxSteerAngle, steer);
 		wheels[1] = SetWheelParams(wheelFL, maxSteerAngle, steer);

@@ -3,7 +3,8 @@ using UnityEngine;
 public class CarWay : MonoBehaviour {
 	
 	private Transform AIController;
-	private GameObject aiCar;
+	[HideInInspector]
+	public GameObject aiCar;
 	private Transform player;
 	
 	public Transform way_next;
@@ -78,7 +79,9 @@ public class CarWay : MonoBehaviour {
 		// 0.02 per physics step is one unit per second at Unity's default 0.02 s fixed timestep.
 		Timer = Mathf.MoveTowards(Timer,0,0.02f);
 		timeCreate = Mathf.MoveTowards(timeCreate,0,0.02f);
-		
+		float playerDistance = Vector3.Distance(player.position, transform.position);
+		if (timeCreate == 0 && playerDistance > minDis && playerDistance < maxDis)
+			CreateCar();
 	}
 	
 	void CreateCar(){

@@ -5,6 +5,10 @@
  */
 using UnityEngine;
 
+/// <summary>
+/// Marks which cars have entered this trigger. A flag only ever turns true here; nothing in this
+/// class clears it.
+/// </summary>
 public class checkpointa3 : MonoBehaviour {
     public bool flag1 = false, ai1 = false, ai2, ai3, ai4, ai5, ai6, ai7, ai8, ai9, ai10;
     // Use this for initialization
@@ -19,6 +23,8 @@ public class checkpointa3 : MonoBehaviour {
 
     void OnTriggerEnter(Collider col)
     {
+        // Cars are matched by GameObject tag: "car" for the player, "AI1" to "AI10" for opponents.
+        // Any other tag changes nothing.
         if (col.gameObject.tag == "car")
         {
             flag1 = true;
