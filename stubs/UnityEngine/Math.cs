@@ -10,7 +10,6 @@ namespace UnityEngine
 		public static Vector3 zero => new Vector3(0, 0, 0);
 		public static Vector3 one => new Vector3(1, 1, 1);
 		public static Vector3 up => new Vector3(0, 1, 0);
-		public static Vector3 forward => new Vector3(0, 0, 1);
 		public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
 		public Vector3 normalized => magnitude > 1e-5f ? this / magnitude : zero;
 		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
@@ -58,7 +57,6 @@ namespace UnityEngine
 
 		// Unity's order: z first, then x, then y.
 		public static Quaternion Euler(float x, float y, float z) => Axis(y, 0, 1, 0) * Axis(x, 1, 0, 0) * Axis(z, 0, 0, 1);
-		public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
 
 		// Turns the forward axis (z) toward forward, keeping y up.
 		public static Quaternion LookRotation(Vector3 forward)

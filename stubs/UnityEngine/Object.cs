@@ -29,12 +29,6 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj)
 		{
-			if (obj is Component c)
-			{
-				c.gameObject.components.Remove(c);
-				c.destroyed = true;
-				return;
-			}
 			GameObject go = (GameObject)obj;
 			go.transform.parent?.kids.Remove(go.transform);
 			Engine.Remove(go, true);
@@ -134,7 +128,7 @@ namespace UnityEngine
 			get => parent == null ? localRotation : parent.rotation * localRotation;
 			set => localRotation = parent == null ? value : Quaternion.Inverse(parent.rotation) * value;
 		}
-		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+		public Vector3 eulerAngles => rotation.eulerAngles;
 		public Vector3 up => rotation * Vector3.up;
 		public Transform root => parent == null ? this : parent.root;
 

@@ -20,8 +20,8 @@ namespace UnityEngine
 		internal Vector3 worldCenter => transform.TransformPoint(center);
 	}
 
-	public struct JointSpring { public float spring, damper, targetPosition; }
-	public struct WheelFrictionCurve { public float extremumSlip, extremumValue, asymptoteSlip, asymptoteValue, stiffness; }
+	public struct JointSpring { public float spring, damper; }
+	public struct WheelFrictionCurve { public float extremumSlip, asymptoteSlip, asymptoteValue, stiffness; }
 	public struct WheelHit { public Vector3 point; }
 
 	public class WheelCollider : Collider
@@ -41,10 +41,8 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		static IEnumerable<SphereCollider> Colliders() => Engine.Live().SelectMany(g => g.components.OfType<SphereCollider>());
-
 		public static Collider[] OverlapSphere(Vector3 position, float radius) =>
-			Colliders().Where(c => Vector3.Distance(c.worldCenter, position) <= radius + c.radius).ToArray();
+			Engine.All<SphereCollider>().Where(c => Vector3.Distance(c.worldCenter, position) <= radius + c.radius).ToArray();
 
 		// A ray that starts inside a collider does not hit it.
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
@@ -52,7 +50,7 @@ namespace UnityEngine
 			hitInfo = default;
 			float best = float.MaxValue;
 			Vector3 d = direction.normalized;
-			foreach (SphereCollider c in Colliders())
+			foreach (SphereCollider c in Engine.All<SphereCollider>())
 			{
 				Vector3 oc = origin - c.worldCenter;
 				float b = Vector3.Dot(oc, d), cc = Vector3.Dot(oc, oc) - c.radius * c.radius, disc = b * b - cc;
