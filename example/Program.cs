@@ -81,11 +81,12 @@ public static class Program
 		junction.TrafficTime = 6;
 		junction.TrafficWays1 = new[] { junction.way1 };
 		junction.TrafficWays2 = new[] { junction.way2 };
-		new GameObject("Player").transform.position = new Vector3(31.5f, 0, 30);
+		// The player stands on the road.
+		Transform player = new GameObject("Player").transform;
+		player.position = new Vector3(31.5f, 0, 30);
 		GameObject panel = new GameObject("ArrowPanel");
 		panel.AddComponent<Renderer>();
 		panel.AddComponent<ArrowPanelAnimation>().StartAnimation = true;
-		Transform player = GameObject.Find("Player").transform;
 
 		var ids = new Dictionary<CarController, string>();
 		var reached = new Dictionary<CarController, Transform>();
