@@ -150,7 +150,9 @@ public class result2 : MonoBehaviour
         if (chalo == true)
         {
             string timer = string.Empty;
-            tymer += Time.deltaTime;
+            // OnGUI runs for each GUI event of a frame; the frame's time is added on the repaint.
+            if (Event.current.type == EventType.Repaint)
+                tymer += Time.deltaTime;
             // Example: tymer = 61.5 gives minutes 1.5 and seconds 1.025, shown as "01:01".
             float minutes = tymer % 60;
             float seconds = tymer / 60;

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): colliders and physics queries, wheels, render, light,
-// sound and GUI parts, Debug, Gizmos, PlayerPrefs, Input and WaitForSeconds. No physics engine,
-// renderer or audio: the parts hold their values.
+// sound and GUI parts, GUI events, Debug, Gizmos, PlayerPrefs, Input and WaitForSeconds. No physics
+// engine, renderer or audio: the parts hold their values.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -98,6 +98,15 @@ namespace UnityEngine
 	public class GUIText : Behaviour
 	{
 		public string text = "";
+	}
+
+	public enum EventType { Repaint = 7, Layout = 8 }
+
+	// The GUI event that OnGUI is handling; the host sets it.
+	public class Event
+	{
+		public static Event current;
+		public EventType type;
 	}
 
 	public static class Debug
