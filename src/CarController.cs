@@ -220,8 +220,9 @@ public class CarController : MonoBehaviour {
 			j = j + 1;
 		}
 		// Brakes when the player is within 2 of the front probe, within 1.5 of a side probe while
-		// turning (|steer| > 0.1), or when any "human" is within 2 of the front.
-		if ((((Vector3.Distance(hitFront.position, player.transform.position)) < 2) || ((((Mathf.Abs(steer) > 0.100000001f) && ((Vector3.Distance(hitRight.position, player.transform.position)) < 1.5f)) || ((Mathf.Abs(steer) > 0.100000001f) && (Vector3.Distance(hitLeft.position, player.transform.position)) < 1.5f)) || humanNearby))) {
+		// turning (|steer| > 0.1), or when any "human" is within 2 of the front. With no player, only
+		// the human check applies.
+		if (((player && (Vector3.Distance(hitFront.position, player.transform.position)) < 2) || ((((Mathf.Abs(steer) > 0.100000001f) && player && ((Vector3.Distance(hitRight.position, player.transform.position)) < 1.5f)) || ((Mathf.Abs(steer) > 0.100000001f) && player && (Vector3.Distance(hitLeft.position, player.transform.position)) < 1.5f)) || humanNearby))) {
 			brake = true;
 			if (!parkingDone) {
 				Light[] lights = frontLights;

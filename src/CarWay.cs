@@ -79,7 +79,9 @@ public class CarWay : MonoBehaviour {
 		// 0.02 per physics step is one unit per second at Unity's default 0.02 s fixed timestep.
 		Timer = Mathf.MoveTowards(Timer,0,0.02f);
 		timeCreate = Mathf.MoveTowards(timeCreate,0,0.02f);
-		// A new car comes once timeCreate has run down, while the player is in range.
+		// A new car comes once timeCreate has run down, while the player is in range; a scene with
+		// no Player makes none.
+		if (!player) return;
 		float playerDistance = Vector3.Distance(player.position, transform.position);
 		if (timeCreate == 0 && playerDistance > minDis && playerDistance < maxDis)
 			CreateCar();

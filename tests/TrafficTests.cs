@@ -137,15 +137,18 @@ public class TrafficTests
 		Assert.True(car.carBody.audio.isPlaying);
 	}
 
-	[Fact]
-	public void ACarOutOfSightAndAwayFromThePlayerIsRemoved()
+	// With no Player in the scene, nothing is removed and the cars drive on.
+	[Theory, InlineData(true), InlineData(false)]
+	public void ACarOutOfSightAndAwayFromThePlayerIsRemoved(bool playerInScene)
 	{
+		if (!playerInScene) Object.Destroy(player);
 		junction = Scenes.BuildLoop(aiCar);
 		CarController seen = Place(Point(2), Point(3), "before"), unseen = Place(Point(4), Point(5), "before");
 		unseen.carBody.renderer.isVisible = false;
-		Engine.Play(0.02f);
+		Engine.Play(0.04f);
 		Assert.True(seen);
-		Assert.False(unseen);
+		Assert.Equal(playerInScene, !unseen);
+		Assert.Equal(new[] { 300f, 300f, 0, 0 }, Torques(seen));
 	}
 
 	[Theory]
