@@ -11,7 +11,7 @@ public class ArrowPanelAnimation : MonoBehaviour {
 	void FixedUpdate () {
 
 		if (StartAnimation){
-			offset = Time.time * AnimationSpeed;
+			offset = Mathf.Repeat(Time.time * AnimationSpeed, 10);
 
 			if (ToLeft)
 				offset = offset * -1;
