@@ -142,16 +142,14 @@ public class result : MonoBehaviour
     {
         if (going == true)
         {
-            string timer = string.Empty;
             // Never reset here; it keeps counting for as long as going is true. OnGUI runs for
             // each GUI event of a frame, so the frame's time is added on the repaint alone.
             if (Event.current.type == EventType.Repaint)
                 tymer2 += Time.deltaTime;
-            // Example: tymer2 = 125.4 gives minutes 5.4 and seconds 2.09, shown as "02:05".
-            float minutes = tymer2 % 60;
-            float seconds = tymer2 / 60;
-            timer = string.Format("{0:00}:{1:00}", (int)seconds, (int)minutes);
-            totaltime.text = timer + string.Empty;
+            // Example: tymer2 = 125.4 gives 2.09 minutes and 5.4 seconds, shown as "02:05".
+            float seconds = tymer2 % 60;
+            float minutes = tymer2 / 60;
+            totaltime.text = string.Format("{0:00}:{1:00}", (int)minutes, (int)seconds);
 
         }
     }

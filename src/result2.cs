@@ -149,15 +149,13 @@ public class result2 : MonoBehaviour
     {
         if (chalo == true)
         {
-            string timer = string.Empty;
             // OnGUI runs for each GUI event of a frame; the frame's time is added on the repaint.
             if (Event.current.type == EventType.Repaint)
                 tymer += Time.deltaTime;
-            // Example: tymer = 61.5 gives minutes 1.5 and seconds 1.025, shown as "01:01".
-            float minutes = tymer % 60;
-            float seconds = tymer / 60;
-            timer = string.Format("{0:00}:{1:00}", (int)seconds, (int)minutes);
-            time.text = timer + string.Empty;
+            // Example: tymer = 61.5 gives 1.025 minutes and 1.5 seconds, shown as "01:01".
+            float seconds = tymer % 60;
+            float minutes = tymer / 60;
+            time.text = string.Format("{0:00}:{1:00}", (int)minutes, (int)seconds);
         }
     }
 
