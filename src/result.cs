@@ -29,7 +29,7 @@ public class result : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-         StartCoroutine( firetv());
+         StartCoroutine( startClock());
         
     }
 
@@ -130,7 +130,7 @@ public class result : MonoBehaviour
     /// <summary>
     /// The clock starts 6 seconds after Start.
     /// </summary>
-    IEnumerator firetv()
+    IEnumerator startClock()
     {
 
         yield return new WaitForSeconds(6);

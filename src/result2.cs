@@ -32,7 +32,7 @@ public class result2 : MonoBehaviour
     // Use this for initialization
     void Start()
     {      
-        StartCoroutine(fire());
+        StartCoroutine(startClock());
     
     }
 
@@ -139,7 +139,7 @@ public class result2 : MonoBehaviour
     /// <summary>
     /// The clock starts 6 seconds after Start.
     /// </summary>
-    IEnumerator fire()
+    IEnumerator startClock()
     {
         yield return new WaitForSeconds(6);
         chalo = true;
