@@ -80,27 +80,17 @@ public class timer2 : MonoBehaviour
         // "AI1" to "AI10" must each exist by name with a respawn component, or the lookup throws.
         if (time1 == -2)
         {
-            respawn s1 = GameObject.Find("AI1").GetComponent<respawn>();
-            s1.enabled = true;
-            respawn s2 = GameObject.Find("AI2").GetComponent<respawn>();
-            s2.enabled = true;
-            respawn s3 = GameObject.Find("AI3").GetComponent<respawn>();
-            s3.enabled = true;
-            respawn s4 = GameObject.Find("AI4").GetComponent<respawn>();
-            s4.enabled = true;
+            GameObject.Find("AI1").GetComponent<respawn>().enabled = true;
+            GameObject.Find("AI2").GetComponent<respawn>().enabled = true;
+            GameObject.Find("AI3").GetComponent<respawn>().enabled = true;
+            GameObject.Find("AI4").GetComponent<respawn>().enabled = true;
 
-            respawn s5 = GameObject.Find("AI5").GetComponent<respawn>();
-            s5.enabled = true;
-            respawn s6 = GameObject.Find("AI6").GetComponent<respawn>();
-            s6.enabled = true;
-            respawn s7 = GameObject.Find("AI7").GetComponent<respawn>();
-            s7.enabled = true;
-            respawn s8 = GameObject.Find("AI8").GetComponent<respawn>();
-            s8.enabled = true;
-            respawn s9 = GameObject.Find("AI9").GetComponent<respawn>();
-            s9.enabled = true;
-            respawn s10 = GameObject.Find("AI10").GetComponent<respawn>();
-            s10.enabled = true;
+            GameObject.Find("AI5").GetComponent<respawn>().enabled = true;
+            GameObject.Find("AI6").GetComponent<respawn>().enabled = true;
+            GameObject.Find("AI7").GetComponent<respawn>().enabled = true;
+            GameObject.Find("AI8").GetComponent<respawn>().enabled = true;
+            GameObject.Find("AI9").GetComponent<respawn>().enabled = true;
+            GameObject.Find("AI10").GetComponent<respawn>().enabled = true;
 
         }
 
@@ -109,28 +99,17 @@ public class timer2 : MonoBehaviour
         // "AI10" each need a VehicleControl.
         if (time1 == 2)
         {
-            VehicleControl v1 = GameObject.Find("Car").GetComponent<VehicleControl>();
-            v1.go = true;
-            VehicleControl v2 = GameObject.Find("AI1").GetComponent<VehicleControl>();
-            v2.go = true;
-            VehicleControl v3 = GameObject.Find("AI2").GetComponent<VehicleControl>();
-            v3.go = true;
-            VehicleControl v4 = GameObject.Find("AI3").GetComponent<VehicleControl>();
-            v4.go = true;
-            VehicleControl v5 = GameObject.Find("AI4").GetComponent<VehicleControl>();
-            v5.go = true;
-            VehicleControl v6 = GameObject.Find("AI5").GetComponent<VehicleControl>();
-            v6.go = true;
-            VehicleControl v7 = GameObject.Find("AI6").GetComponent<VehicleControl>();
-            v7.go = true;
-            VehicleControl v8 = GameObject.Find("AI7").GetComponent<VehicleControl>();
-            v8.go = true;
-            VehicleControl v9 = GameObject.Find("AI8").GetComponent<VehicleControl>();
-            v9.go = true;
-            VehicleControl v10 = GameObject.Find("AI9").GetComponent<VehicleControl>();
-            v10.go = true;
-            VehicleControl v11 = GameObject.Find("AI10").GetComponent<VehicleControl>();
-            v11.go = true;
+            GameObject.Find("Car").GetComponent<VehicleControl>().go = true;
+            GameObject.Find("AI1").GetComponent<VehicleControl>().go = true;
+            GameObject.Find("AI2").GetComponent<VehicleControl>().go = true;
+            GameObject.Find("AI3").GetComponent<VehicleControl>().go = true;
+            GameObject.Find("AI4").GetComponent<VehicleControl>().go = true;
+            GameObject.Find("AI5").GetComponent<VehicleControl>().go = true;
+            GameObject.Find("AI6").GetComponent<VehicleControl>().go = true;
+            GameObject.Find("AI7").GetComponent<VehicleControl>().go = true;
+            GameObject.Find("AI8").GetComponent<VehicleControl>().go = true;
+            GameObject.Find("AI9").GetComponent<VehicleControl>().go = true;
+            GameObject.Find("AI10").GetComponent<VehicleControl>().go = true;
         }
 
     }
