@@ -60,7 +60,7 @@ public class CarController : MonoBehaviour {
 	private float           sideLengthPark;
 	private float           steerEvent;
 	private RaycastHit      carHit;
-	private float           hurnTime;
+	private float           hornTime;
 	private float           targetAngle;
 	private float           pointspeed;
 	
@@ -147,12 +147,12 @@ public class CarController : MonoBehaviour {
 		wheels = new WheelData[4];
 		// Front wheels get motor torque for Front, All or an unset drive of 0; rear wheels only for
 		// Back or All.
-		bool steer=(wheelDrive==0 || wheelDrive==JWheelDrive2.All || wheelDrive==JWheelDrive2.Front);
-		bool motor=(wheelDrive==JWheelDrive2.Back || wheelDrive==JWheelDrive2.All);
-		wheels[0] = SetWheelParams(wheelFR, maxSteerAngle, steer);
-		wheels[1] = SetWheelParams(wheelFL, maxSteerAngle, steer);
-		wheels[2] = SetWheelParams(wheelBR, 0, motor);
-		wheels[3] = SetWheelParams(wheelBL, 0, motor);
+		bool frontMotor=(wheelDrive==0 || wheelDrive==JWheelDrive2.All || wheelDrive==JWheelDrive2.Front);
+		bool backMotor=(wheelDrive==JWheelDrive2.Back || wheelDrive==JWheelDrive2.All);
+		wheels[0] = SetWheelParams(wheelFR, maxSteerAngle, frontMotor);
+		wheels[1] = SetWheelParams(wheelFL, maxSteerAngle, frontMotor);
+		wheels[2] = SetWheelParams(wheelBR, 0, backMotor);
+		wheels[3] = SetWheelParams(wheelBL, 0, backMotor);
 		
 		foreach( var wheel in wheels) {		
 			var col                  = wheel.col;
@@ -222,31 +222,31 @@ public class CarController : MonoBehaviour {
 		// Brakes when the player is within 2 of the front probe, within 1.5 of a side probe while
 		// turning (|steer| > 0.1), or when any "human" is within 2 of the front. With no player, only
 		// the human check applies.
-		if (((player && (Vector3.Distance(hitFront.position, player.transform.position)) < 2) || ((((Mathf.Abs(steer) > 0.100000001f) && player && ((Vector3.Distance(hitRight.position, player.transform.position)) < 1.5f)) || ((Mathf.Abs(steer) > 0.100000001f) && player && (Vector3.Distance(hitLeft.position, player.transform.position)) < 1.5f)) || humanNearby))) {
+		if ((player && Vector3.Distance(hitFront.position, player.transform.position) < 2) || (Mathf.Abs(steer) > 0.1f && player && Vector3.Distance(hitRight.position, player.transform.position) < 1.5f) || (Mathf.Abs(steer) > 0.1f && player && Vector3.Distance(hitLeft.position, player.transform.position) < 1.5f) || humanNearby) {
 			brake = true;
 			if (!parkingDone) {
 				Light[] lights = frontLights;
 				// While blocked, the headlights flash from 3.6 s to 4 s, then the horn plays and
 				// the timer restarts, so flash and honk repeat every 4 s. A parked car does
 				// neither.
-				hurnTime = hurnTime + Time.deltaTime;
+				hornTime = hornTime + Time.deltaTime;
 				int lightIndex = 0;
 				while (lightIndex < lights.Length) {
 					Light headlight = lights[lightIndex];
-					if (hurnTime > 3.5999999f) {
+					if (hornTime > 3.6f) {
 						headlight.intensity = Mathf.Lerp(headlight.intensity, 8, Time.deltaTime * 10);
 					} else {
 						headlight.intensity = Mathf.Lerp(headlight.intensity, 0, Time.deltaTime * 10);
 					}
 					lightIndex++;
 				}
-				if (hurnTime > 4) {
+				if (hornTime > 4) {
 					carBody.audio.Play();
-					hurnTime = 0;
+					hornTime = 0;
 				}
 			}
 		} else {
-			hurnTime = 0;
+			hornTime = 0;
 			brake = false;
 			Light[] lights = frontLights;
 			int lightIndex = 0;
@@ -450,16 +450,16 @@ public class CarController : MonoBehaviour {
 			}
 		}
 		
-		foreach (Light headlight in brakeLights){
+		foreach (Light brakeLight in brakeLights){
 			// Brake lights glow when braking or nearly stopped, but not while parking.
 			if (brake == true || pointspeed < 1){
 				if (parking == false){
-					headlight.intensity  = Mathf.Lerp(headlight.intensity,8,0.1f );
+					brakeLight.intensity  = Mathf.Lerp(brakeLight.intensity,8,0.1f );
 				}else{
-					headlight.intensity  = Mathf.Lerp(headlight.intensity,0,0.1f );
+					brakeLight.intensity  = Mathf.Lerp(brakeLight.intensity,0,0.1f );
 				}
 			} else {
-				headlight.intensity  = Mathf.Lerp(headlight.intensity,0,0.1f );
+				brakeLight.intensity  = Mathf.Lerp(brakeLight.intensity,0,0.1f );
 			}			
 		}
 	}
@@ -585,11 +585,11 @@ public class CarController : MonoBehaviour {
 		float           delta  = Time.fixedDeltaTime;
 		// This local sums the rpm of the driven wheels only, to set engine pitch. Two wheels at
 		// 500 rpm give 1000, so pitch is 2 (clamped to 1–10).
-		float           torque = 0;
+		float           motorRpm = 0;
 		foreach( var wheel in wheels) {	
 			var col = wheel.col;
 			if (wheel.motor) {
-                torque += col.rpm;      
+                motorRpm += col.rpm;      
 			}
 			
 			// rpm × 360 / 60 is degrees per second. At 60 rpm and a 0.02 s step the wheel turns
@@ -629,7 +629,7 @@ public class CarController : MonoBehaviour {
 
 		if (audioSource != null)
 		{
-			float pitch = Mathf.Clamp(1.0f + torque / 1000.0f, 1.0f, 10f);
+			float pitch = Mathf.Clamp(1.0f + motorRpm / 1000.0f, 1.0f, 10f);
 		    audioSource.pitch = pitch;
 
 			if (	parkingDone == true )
