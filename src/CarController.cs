@@ -225,20 +225,16 @@ public class CarController : MonoBehaviour {
 		if ((player && Vector3.Distance(hitFront.position, player.transform.position) < 2) || (Mathf.Abs(steer) > 0.1f && player && Vector3.Distance(hitRight.position, player.transform.position) < 1.5f) || (Mathf.Abs(steer) > 0.1f && player && Vector3.Distance(hitLeft.position, player.transform.position) < 1.5f) || humanNearby) {
 			brake = true;
 			if (!parkingDone) {
-				Light[] lights = frontLights;
 				// While blocked, the headlights flash from 3.6 s to 4 s, then the horn plays and
 				// the timer restarts, so flash and honk repeat every 4 s. A parked car does
 				// neither.
 				hornTime = hornTime + Time.deltaTime;
-				int lightIndex = 0;
-				while (lightIndex < lights.Length) {
-					Light headlight = lights[lightIndex];
+				foreach (Light headlight in frontLights) {
 					if (hornTime > 3.6f) {
 						headlight.intensity = Mathf.Lerp(headlight.intensity, 8, Time.deltaTime * 10);
 					} else {
 						headlight.intensity = Mathf.Lerp(headlight.intensity, 0, Time.deltaTime * 10);
 					}
-					lightIndex++;
 				}
 				if (hornTime > 4) {
 					carBody.audio.Play();
@@ -248,12 +244,8 @@ public class CarController : MonoBehaviour {
 		} else {
 			hornTime = 0;
 			brake = false;
-			Light[] lights = frontLights;
-			int lightIndex = 0;
-			while (lightIndex < lights.Length) {
-				Light headlight = lights[lightIndex];
+			foreach (Light headlight in frontLights) {
 				headlight.intensity = Mathf.Lerp(headlight.intensity, 0, Time.deltaTime * 5);
-				lightIndex++;
 			}
 		}
 		float carHitL = 0;
