@@ -248,38 +248,38 @@ public class CarController : MonoBehaviour {
 				headlight.intensity = Mathf.Lerp(headlight.intensity, 0, Time.deltaTime * 5);
 			}
 		}
-		float carHitL = 0;
-		float carHitLL = 0;
+		float rayLength = 0;
+		float raySideways = 0;
 		int rayIndex = 0;
 		// Rays 0–2 are short (lengths 2, 3, 2) and brake for moving cars. Rays 3–5 are long (6, 3,
 		// 6) and react to parked cars. Repeat(i,3)-1 gives origins at local x -10, 0, +10; for
 		// example, ray 4 gives 1-1 = 0.
 		while (rayIndex < 6) {
 			if (rayIndex == 0) {
-				carHitLL = -0.3f;
-				carHitL = 2;
+				raySideways = -0.3f;
+				rayLength = 2;
 			}
 			if (rayIndex == 1) {
-				carHitLL = 0;
-				carHitL = 3;
+				raySideways = 0;
+				rayLength = 3;
 			}
 			if (rayIndex == 2) {
-				carHitLL = 0.3f;
-				carHitL = 2;
+				raySideways = 0.3f;
+				rayLength = 2;
 			}
 			if (rayIndex == 3) {
-				carHitLL = -1.5f;
-				carHitL = 6;
+				raySideways = -1.5f;
+				rayLength = 6;
 			}
 			if (rayIndex == 4) {
-				carHitLL = 0;
-				carHitL = 3;
+				raySideways = 0;
+				rayLength = 3;
 			}
 			if (rayIndex == 5) {
-				carHitLL = 1.5f;
-				carHitL = 6;
+				raySideways = 1.5f;
+				rayLength = 6;
 			}
-			if (Physics.Raycast(hitFront.TransformPoint(((Mathf.Repeat(rayIndex, 3) - 1) * 10), 0, 0), hitFront.TransformDirection(carHitLL, 0, carHitL), out carHit, carHitL) && carHit.transform.tag == "car") {
+			if (Physics.Raycast(hitFront.TransformPoint((Mathf.Repeat(rayIndex, 3) - 1) * 10, 0, 0), hitFront.TransformDirection(raySideways, 0, rayLength), out carHit, rayLength) && carHit.transform.tag == "car") {
 				// Anything tagged "car" must carry a CarController.
 				if (carHit.transform.GetComponent<CarController>().parkingDone) {
 					if (rayIndex == 3) {
@@ -297,7 +297,7 @@ public class CarController : MonoBehaviour {
 						}
 					}
 				} else {
-					if ((((rayIndex == 0) || (rayIndex == 1)) || (rayIndex == 2))) {
+					if (rayIndex == 0 || rayIndex == 1 || rayIndex == 2) {
 						brake = true;
 					}
 				}
