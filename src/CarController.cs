@@ -496,7 +496,7 @@ public class CarController : MonoBehaviour {
 		if(waysRandom == 1)
 		{
 			// Mode 1 branches get a 3–3.5 lateral offset; the others stay within ±0.5 of the line.
-			if( Way.way1Mode == 1 ){
+			if( Way.way1Mode == (int)CarWays.WayMode.Side ){
 				sideLength = Random.Range(3,3.5f);
 			}else{
 				sideLength = Random.Range(-0.5f, 0.5f);
@@ -516,7 +516,7 @@ public class CarController : MonoBehaviour {
 
 		}else if(waysRandom == 2)
 		{
-			if( Way.way2Mode == 1 ){
+			if( Way.way2Mode == (int)CarWays.WayMode.Side ){
 				sideLength = Random.Range(3,3.5f);
 			}else{
 				sideLength = Random.Range(-0.5f, 0.5f);
@@ -534,7 +534,7 @@ public class CarController : MonoBehaviour {
 
 		}else if(waysRandom == 3)
 		{
-			if( Way.way3Mode == 1 ){
+			if( Way.way3Mode == (int)CarWays.WayMode.Side ){
 				sideLength = Random.Range(3,3.5f);
 			}else{
 				sideLength = Random.Range(-0.5f, 0.5f);
@@ -552,7 +552,7 @@ public class CarController : MonoBehaviour {
 
 		}else if(waysRandom == 4)
 		{
-			if( Way.way4Mode == 1 ){
+			if( Way.way4Mode == (int)CarWays.WayMode.Side ){
 				sideLength = Random.Range(3,3.5f);
 			}else{
 				sideLength = Random.Range(-0.5f, 0.5f);

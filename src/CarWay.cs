@@ -103,7 +103,7 @@ public class CarWay : MonoBehaviour {
 			GameObject car = Instantiate( aiCar, transform.position , Quaternion.identity ) as GameObject;
 			CarController c = car.transform.GetComponent<CarController>();
 			
-			if( mode == 1){
+			if( mode == (int)CarWays.WayMode.Side){
 				// Integer range: 1 or 2, each picking a travel direction.
 				random = Random.Range(1,3);
 

@@ -76,17 +76,17 @@ public class CarWays : MonoBehaviour {
 		transform.rotation = qrot;
 		// Any mode other than Side, including unexpected numbers, is passed to CarWay as 2
 		// (centre).
-		if (way1 && way1Mode == (int)WayMode.Side) way1.GetComponent<CarWay>().mode = 1;
-		else if (way1) way1.GetComponent<CarWay>().mode = 2;
+		if (way1 && way1Mode == (int)WayMode.Side) way1.GetComponent<CarWay>().mode = (int)WayMode.Side;
+		else if (way1) way1.GetComponent<CarWay>().mode = (int)WayMode.Center;
 		if (way1) way1.GetComponent<CarWay>().aiCar = aiCar;
-		if (way2 && way2Mode == (int)WayMode.Side) way2.GetComponent<CarWay>().mode = 1;
-		else if (way2) way2.GetComponent<CarWay>().mode = 2;
+		if (way2 && way2Mode == (int)WayMode.Side) way2.GetComponent<CarWay>().mode = (int)WayMode.Side;
+		else if (way2) way2.GetComponent<CarWay>().mode = (int)WayMode.Center;
 		if (way2) way2.GetComponent<CarWay>().aiCar = aiCar;
-		if (way3 && way3Mode == (int)WayMode.Side) way3.GetComponent<CarWay>().mode = 1;
-		else if (way3) way3.GetComponent<CarWay>().mode = 2;
+		if (way3 && way3Mode == (int)WayMode.Side) way3.GetComponent<CarWay>().mode = (int)WayMode.Side;
+		else if (way3) way3.GetComponent<CarWay>().mode = (int)WayMode.Center;
 		if (way3) way3.GetComponent<CarWay>().aiCar = aiCar;
-		if (way4 && way4Mode == (int)WayMode.Side) way4.GetComponent<CarWay>().mode = 1;
-		else if (way4) way4.GetComponent<CarWay>().mode = 2;
+		if (way4 && way4Mode == (int)WayMode.Side) way4.GetComponent<CarWay>().mode = (int)WayMode.Side;
+		else if (way4) way4.GetComponent<CarWay>().mode = (int)WayMode.Center;
 		if (way4) way4.GetComponent<CarWay>().aiCar = aiCar;
 		AIController = transform.root;
         // The leading slash limits the search to a root object named Player.
