@@ -111,20 +111,20 @@ public class CarWay : MonoBehaviour {
 					
 					c.randomStart = 1;
 					c.myStatue = "next";
-					car.transform.LookAt(transform.GetComponent<CarWay>().way_before );
+					car.transform.LookAt(way_before);
 					c.currentPoint = transform;
 					// After LookAt, this moves the car 2 units to its own right, into a lane.
 					car.transform.position = car.transform.TransformPoint(2,0,0);
-					c.next_point = transform.GetComponent<CarWay>().way_next;
+					c.next_point = way_next;
 
 				}else{
 
 					c.randomStart = 2;
 					c.myStatue = "before";
-					car.transform.LookAt(transform.GetComponent<CarWay>().way_next);
+					car.transform.LookAt(way_next);
 					c.currentPoint = transform;
 					car.transform.position = car.transform.TransformPoint(2,0,0);
-					c.next_point = transform.GetComponent<CarWay>().way_before ;
+					c.next_point = way_before;
 
 
 				}				
@@ -132,9 +132,9 @@ public class CarWay : MonoBehaviour {
 			}else{
 
 				c.myStatue = "before";
-				car.transform.LookAt(transform.GetComponent<CarWay>().way_next);
+				car.transform.LookAt(way_next);
 				c.currentPoint = transform;
-				c.next_point = transform.GetComponent<CarWay>().way_next ;
+				c.next_point = way_next;
 			}
 
 		}
